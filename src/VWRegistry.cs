@@ -128,10 +128,10 @@ namespace UltraViewEVP.Configuration.Registry {
 					else {
 						string formattedLine=line.Replace("[", string.Empty).Replace("]", string.Empty).Trim();
 						formattedLine=formattedLine.Replace("\r", string.Empty).Trim();
-						// A header is treated as a child when it contains the root name anywhere;
-						// Substring then drops the root name plus one separator, e.g. "HKEY_X\A\B"
-						// under root "HKEY_X" leaves "A\B".
-						if(formattedLine.Contains(rootNode.Name)) {	// node belongs to root node
+						// A header is treated as a child when it starts with the root name and a
+						// separator; Substring then drops both, e.g. "HKEY_X\A\B" under root
+						// "HKEY_X" leaves "A\B".
+						if(formattedLine.StartsWith(rootNode.Name+"\\")) {	// node belongs to root node
 							formattedLine=formattedLine.Substring(rootNode.Name.Length+1).Trim();
 							currentNode = rootNode;
 							// Each path segment is walked or created, so a header for a deep path
@@ -148,8 +148,8 @@ namespace UltraViewEVP.Configuration.Registry {
 							}
 						}
 						else {	// node does not belong to root node .. it will not be significant to this comparison
-							// A detached node with no parent; values read under it are skipped by
-							// the root-name check below.
+							// A detached node with no parent; values read under it stay out of the
+							// tree.
 							currentNode=new VWRegistryNode(formattedLine,null);
 						}
 					}

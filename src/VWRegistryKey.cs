@@ -148,7 +148,8 @@ namespace UltraViewEVP.Configuration.Registry
             string valStr = "";
             if (type == typeof(string))
             {
-                valStr = "\"" + value.ToString() + "\"";
+                // Backslashes are doubled, as the constructor collapses them on reading.
+                valStr = "\"" + value.ToString().Replace("\\", "\\\\") + "\"";
             }
             else if (type == typeof(int))
             {

@@ -81,6 +81,7 @@ namespace UltraViewEVP.Configuration.Registry.Tests {
             VWRegistryNode added = registry.Root.AddSubNode("C");
             added.AddSubKey("Count", 4);
             added.AddSubKey("Label", "\"text\"");
+            added.AddSubKey("Share", "\"\\\\\\\\srv\\\\share\"");
             registry.Root.SubKeys["Netmask"].SetValue("dword:10");
 
             VWRegistry reparsed = new VWRegistry(registry.Root.ToString());
@@ -88,6 +89,7 @@ namespace UltraViewEVP.Configuration.Registry.Tests {
             Assert.Empty(registry.CompareTo(reparsed));
             Assert.Empty(reparsed.CompareTo(registry));
             Assert.Equal(16, reparsed.Root.SubKeys["Netmask"].KeyValueInt);
+            Assert.Equal("\\\\srv\\share", reparsed.Root.SubNodes["C"].SubKeys["Share"].KeyValueStr);
             Assert.Equal("\"Port\"=dword:0000001F", reparsed.Root.FindSubNode("HKEY_X\\VW\\A\\B").SubKeys["Port"].ToString());
         }
 
