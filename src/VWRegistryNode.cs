@@ -91,9 +91,8 @@ namespace UltraViewEVP.Configuration.Registry {
 		public List<VWRegistryDiff> CompareTo(VWRegistryNode otherNode) {
 			List<VWRegistryDiff> diffs = new List<VWRegistryDiff>();
 
-			// Nodes match by full path, ordinal comparison being unnecessary since CompareTo on
-			// strings is culture-sensitive; different paths yield one NO_NODE diff and no deeper
-			// search.
+			// Nodes match by full path, compared with the culture-sensitive string CompareTo;
+			// different paths yield one NO_NODE diff and no deeper search.
 			if(this.FullName.CompareTo(otherNode.FullName)==0) { // node only added if they are the same node 
 				foreach(KeyValuePair<string,VWRegistryKey> pair in this.SubKeys) {
 					if(otherNode.SubKeys.ContainsKey(pair.Key)) {
